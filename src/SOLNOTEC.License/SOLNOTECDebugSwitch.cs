@@ -76,7 +76,7 @@ namespace SOLNOTEC.License
 
             CrestronConsole.PrintLine("{0} Driver Version {1} Extended debugging json logs are {2}", _module, driverVersion, onWithFlags ? "On" : "Off");
             setIsOn(onWithFlags);
-            if (onWithFlags) start();
+            if (onWithFlags) start(); else Logger.Stop();
             onChanged?.Invoke(onWithFlags);
         }
 

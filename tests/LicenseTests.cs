@@ -43,6 +43,9 @@ public class LicenseTests
         File.WriteAllText(Path.Combine(folder, "AB~SKU"), "installed");
         SOLNOTECLicenseFiles.writeFlag(folder, "AB~SKU");
         Assert.Equal("installed", File.ReadAllText(Path.Combine(folder, "AB~SKU")));
+        SOLNOTEC.Support.SOLNOTECFile.WriteAtomic(folder, "AB~SKU", "rewritten");
+        Assert.Equal("rewritten", File.ReadAllText(Path.Combine(folder, "AB~SKU")));
+        Assert.False(File.Exists(Path.Combine(folder, "AB~SKU.tmp")));
         SOLNOTECLicenseFiles.writeFlag(folder, "CD~OTHER~7");
 
         Assert.Equal(new[] { "OTHER:7", "SKU:" }, SOLNOTECLicenseFiles.list(folder).Select(k => k.sku + ":" + k.id).OrderBy(s => s));

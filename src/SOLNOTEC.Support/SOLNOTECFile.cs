@@ -28,7 +28,8 @@ namespace SOLNOTEC.Support
             string path = Path.Combine(folder, name);
             string temporary = path + ".tmp";
             File.WriteAllText(temporary, text);
-            File.Move(temporary, path);
+            if (File.Exists(path)) File.Replace(temporary, path, null);
+            else File.Move(temporary, path);
         }
 
         public static void Delete(string folder, string name)

@@ -20,17 +20,16 @@ namespace SOLNOTEC.SDK.Device
             _list = newList(item, number);
         }
 
-        public SOLNOTECListButtonsDevice aio() { return _device; }
-        public ICPLLCOwner cnc() { return _owner; }
-        public ICPLLCOwner cnd() { return _owner; }
+        public SOLNOTECListButtonsDevice device() { return _device; }
+        public ICPLLCOwner owner() { return _owner; }
 
         protected abstract CPLLCSDKExtensionUIButtonList newList(string item, int number);
 
         // the UI's entry : a press of entry index
         public void press(int index)
         {
-            onConsole?.Invoke(string.Format("CPLLCSDKDeviceButtonList({0})::press({1})", aio().Name, index));
-            aio().setPress(index, _list.values(index));
+            onConsole?.Invoke(string.Format("CPLLCSDKDeviceButtonList({0})::press({1})", device().Name, index));
+            device().setPress(index, _list.values(index));
         }
     }
 }

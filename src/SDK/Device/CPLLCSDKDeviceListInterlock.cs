@@ -9,12 +9,12 @@ namespace SOLNOTEC.SDK.Device
 
         protected override CPLLCSDKExtensionUIButtonList newList(string item, int number)
         {
-            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock({aio().Name})::newList({item},{number})");
-            return new CPLLCSDKExtensionUIListInterlock(cnc(), cnd().coverType, 100, item, number);
+            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock({device().Name})::newList({item},{number})");
+            return new CPLLCSDKExtensionUIListInterlock(owner(), owner().coverType, 100, item, number);
         }
         public string Current => (_list as CPLLCSDKExtensionUIListInterlock)?.Current ?? string.Empty;
         public void setMode(string mode) {
-            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock({aio().Name})::mode({mode}");
+            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock({device().Name})::mode({mode}");
             (_list as CPLLCSDKExtensionUIListInterlock)?.setMode(mode);
         }
     }

@@ -18,7 +18,7 @@ namespace SOLNOTEC.License
         bool _atStart;
         string _driverVersion = "x.x.x.x";
         SOLNOTECFileFlag _fileKey;
-        SOLNOTECFileFlag _fileSKU;
+        SOLNOTECFileFlag _fileDevelopment;
 
         public SOLNOTECDebugSwitch(Assembly assembly, string module, bool atStart)
         {
@@ -40,7 +40,7 @@ namespace SOLNOTEC.License
         {
             onConsole?.Invoke("Dispose ... logger, file keys");
             _fileKey?.Dispose();
-            _fileSKU?.Dispose();
+            _fileDevelopment?.Dispose();
             Logger?.Stop();
         }
 
@@ -54,8 +54,8 @@ namespace SOLNOTEC.License
 
             // monitor license folder files for a matching SU key and flag entry (use the prg name) or a development context flag (hint : use an empty file) 
             _fileKey = new SOLNOTECFileFlag(SOLNOTECLicenseFolders.cKey, assemblyName);
-            _fileSKU = new SOLNOTECFileFlag(SOLNOTECLicenseFolders.cKey, SOLNOTECLicenseFolders.cDevelopment);
-            foreach (SOLNOTECFileFlag file in new SOLNOTECFileFlag[] { _fileKey, _fileSKU })
+            _fileDevelopment = new SOLNOTECFileFlag(SOLNOTECLicenseFolders.cKey, SOLNOTECLicenseFolders.cDevelopment);
+            foreach (SOLNOTECFileFlag file in new SOLNOTECFileFlag[] { _fileKey, _fileDevelopment })
             {
                 file.onException = setException;
                 file.onChanged = fileDidChange;
@@ -71,7 +71,7 @@ namespace SOLNOTEC.License
         void setIt()
         {
             onConsole?.Invoke("setIt");
-            bool onWithFlags = _atStart || (_fileKey?.isSet ?? false) || (_fileSKU?.isSet ?? false);
+            bool onWithFlags = _atStart || (_fileKey?.isSet ?? false) || (_fileDevelopment?.isSet ?? false);
             if (onWithFlags == isOn) return; // settings are not changing
 
             CrestronConsole.PrintLine("{0} Driver Version {1} Extended debugging json logs are {2}", _module, driverVersion, onWithFlags ? "On" : "Off");

@@ -77,8 +77,8 @@ namespace SOLNOTEC.Devices
 
             try
             {
-                List<int> noRemotes = SOLNOTECString.toEvents(remotes) ?? new List<int>();
-                List<int> okRemotes = noRemotes.Where(r => r != 0).Distinct().ToList();
+                List<int> allRemotes = SOLNOTECString.toEvents(remotes) ?? new List<int>();
+                List<int> okRemotes = allRemotes.Where(r => r != 0).Distinct().ToList();
 
                 // not linked from remote - blank or 0
                 if (okRemotes.Count == 0)
@@ -114,7 +114,7 @@ namespace SOLNOTEC.Devices
         public void press(int remote, int channel)
         {
             onConsole?.Invoke(string.Format("press {0} {1}", remote, channel));
-            if (remote < 1 || remote > 65535 || channel < 0 || channel > 65535)
+            if (remote < 1 || remote > UInt16.MaxValue || channel < 0 || channel > UInt16.MaxValue)
             {
                 onError?.Invoke(string.Format("press : values out of UInt16 range : remote {0} channel {1}", remote, channel));
                 return;

@@ -32,8 +32,7 @@ namespace SOLNOTEC.License
             {
                 getIt();
                 if (_version == string.Empty) return unknown;
-                bool isAt = (_major > major) || (_major == major && _minor >= minor);
-                return isAt;
+                return (_major > major) || (_major == major && _minor >= minor);
             }
         }
 
